@@ -1,0 +1,6 @@
+namespace PhysXLab.Foundation.Framework.Interfaces
+{
+    public interface IRange
+    {
+    }
+}
