@@ -317,7 +317,7 @@ namespace PhysXLab.Controls
             {
                 if (!string.IsNullOrEmpty(SavingFileExtension))
                 {
-                    extensions = new string[] { SavingFileExtension };
+                    extensions = new string[] { "*." + SavingFileExtension };
                     Log.Warn("PxFileBrowserControl.Browse : No file extension specified. Using SavingFileExtension: {0}", SavingFileExtension);
                 }
                 else
