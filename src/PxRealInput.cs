@@ -137,6 +137,9 @@ namespace PhysXLab.Controls
             {
                 ClampValue(result);
             }
+
+            // Show Value again, since a commit that leaves it unchanged does not update the one-way binding.
+            sender.GetBindingExpression(TextBox.TextProperty).UpdateTarget();
         }
 
         private void ClampValue()
