@@ -199,6 +199,7 @@ namespace PhysXLab.Controls
         #region GlobalMonoliticVariables
 
         readonly BackgroundWorker m_IconExtractor = new BackgroundWorker();
+        ExtractIconData m_PendingExtractIconData;
 
         #endregion
 
@@ -228,6 +229,7 @@ namespace PhysXLab.Controls
             }
 
             m_IconExtractor.WorkerReportsProgress = true;
+            m_IconExtractor.WorkerSupportsCancellation = true;
             m_IconExtractor.ProgressChanged += OnExtractIconProgressChanged;
             m_IconExtractor.DoWork += OnExtractIconDoWork;
             m_IconExtractor.RunWorkerCompleted += OnExtractIconComplete;
@@ -236,6 +238,14 @@ namespace PhysXLab.Controls
         #region Icon Extractor
         void OnExtractIconComplete(object sender, RunWorkerCompletedEventArgs e)
         {
+            if (m_PendingExtractIconData != null)
+            {
+                ExtractIconData pending = m_PendingExtractIconData;
+                m_PendingExtractIconData = null;
+                m_IconExtractor.RunWorkerAsync(pending);
+                return;
+            }
+
             List<FileBrowserItem> outFileItems = (List<FileBrowserItem>)e.Result;
             foreach (FileBrowserItem current_file in outFileItems)
             {
@@ -255,6 +265,12 @@ namespace PhysXLab.Controls
             int prog_num = 0;
             foreach (string cur_file in param.AllFiles)
             {
+                if (worker.CancellationPending)
+                {
+                    e.Cancel = true;
+                    return;
+                }
+
                 param.MainDispatcher.Invoke(
                     System.Windows.Threading.DispatcherPriority.ContextIdle,
                     new CreateNewFileItemDelegate(this.CreateNewFileItem),
@@ -328,7 +344,7 @@ namespace PhysXLab.Controls
             }
             else
             {
-                extensions = FileExtensions.Split(new char[] { ';' }, 5);
+                extensions = FileExtensions.Split(';');
             }
 
             SuggestOrPrependFileBrowserItems = new List<FileBrowserItem>();
@@ -380,6 +396,11 @@ namespace PhysXLab.Controls
             if (!m_IconExtractor.IsBusy )
             {
                 m_IconExtractor.RunWorkerAsync(param);
+            }
+            else
+            {
+                m_PendingExtractIconData = param;
+                m_IconExtractor.CancelAsync();
             }
 
             if(IsSaving)
