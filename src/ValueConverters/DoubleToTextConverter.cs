@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Windows;
 using System.Windows.Data;
 
 namespace PhysXLab.Controls.ValueConverters
@@ -29,12 +30,16 @@ namespace PhysXLab.Controls.ValueConverters
             }
             else
             {
+                int exponentIndex = resultText.IndexOf('e');
+                var exponentText = exponentIndex < 0 ? "" : resultText.Substring(exponentIndex);
+                resultText = resultText.Remove(resultText.Length - exponentText.Length);
                 var decimalPlace = separatorIndex + 7;
                 if (resultText.Length > decimalPlace)
                     resultText = resultText.Remove(decimalPlace);
                 resultText = resultText.TrimEnd('0');
                 if (resultText.LastIndexOf(separator, StringComparison.Ordinal) == resultText.Length - 1)
                     resultText = resultText + "0";
+                resultText = resultText + exponentText;
             }
 
             return resultText;
@@ -43,7 +48,7 @@ namespace PhysXLab.Controls.ValueConverters
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
             double result;
-            return Double.TryParse((string)value, System.Globalization.NumberStyles.Any, CultureInfo.CurrentCulture, out result) ? result : 0.0;
+            return Double.TryParse((string)value, System.Globalization.NumberStyles.Any, CultureInfo.CurrentCulture, out result) ? result : DependencyProperty.UnsetValue;
         }
     }
 }

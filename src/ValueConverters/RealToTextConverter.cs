@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using System.Windows;
 using System.Windows.Data;
 
 namespace PhysXLab.Controls.ValueConverters
@@ -32,7 +33,7 @@ namespace PhysXLab.Controls.ValueConverters
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
             float result;
-            return float.TryParse((string)value, System.Globalization.NumberStyles.Any, CultureInfo.CurrentCulture, out result) ? result : 0.0f;
+            return float.TryParse((string)value, System.Globalization.NumberStyles.Any, CultureInfo.CurrentCulture, out result) ? result : DependencyProperty.UnsetValue;
         }
     }
 }
