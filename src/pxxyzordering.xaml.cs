@@ -300,7 +300,7 @@ namespace PhysXLab.Controls
             }
             else
             {
-                Order = m_OrderBeforeThrough;
+                Order = m_OrderBeforeThrough != -1 ? m_OrderBeforeThrough : TranslateLocationStateToOrder();
                 m_OrderBeforeThrough = -1;
             }
         }
