@@ -53,7 +53,9 @@ namespace PhysXLab.Controls
             }
             else if (inText == "-")
             {
-                isValidInputChar = SelectedText.Contains("-") || inSelection || (!Text.Contains("-") && CaretIndex <= 0) || Text.Contains("e") || Text.Contains("E");
+                int exponentIndex = Text.IndexOfAny(new char[] { 'e', 'E' });
+                isValidInputChar = SelectedText.Contains("-") || inSelection || (!Text.StartsWith("-") && CaretIndex <= 0) ||
+                                   (exponentIndex >= 0 && CaretIndex == exponentIndex + 1 && !Text.Substring(exponentIndex).Contains("-"));
             }
             else if (inText == "e" || inText == "E")
             {

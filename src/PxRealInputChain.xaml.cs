@@ -147,6 +147,7 @@ namespace PhysXLab.Controls
             var diffX = newValue - (float)e.OldValue;
             vector.m_IsChangedByX = true;
             vector.Y += diffX;
+            vector.m_IsChangedByX = false;
         }
 
         /// <summary>
@@ -170,6 +171,7 @@ namespace PhysXLab.Controls
             var diffY = newValue - (float)e.OldValue;
             vector.m_IsChangedByY = true;
             vector.X += diffY;
+            vector.m_IsChangedByY = false;
         }
     }
 }
