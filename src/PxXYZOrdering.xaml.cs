@@ -219,7 +219,7 @@ namespace PhysXLab.Controls
             LocationState zstate = m_LocationStateLookup[m_LabelZ];
 
             if ( IsThrough )
-                return 6;
+                return THROUGH_STATE;
             else if ( xstate == LocationState.ELeft && ystate == LocationState.ECenter && zstate == LocationState.ERight )
                 return 0;
             else if ( xstate == LocationState.ERight && ystate == LocationState.ELeft && zstate == LocationState.ECenter )
