@@ -294,8 +294,6 @@ namespace PhysXLab.Controls
 
         void CreateNewFileItem(List<FileBrowserItem> ioFileItems, string inFile, string inSelectedFolder)
         {
-            List<FileBrowserItem> FileItems = ioFileItems;
-
             FileBrowserItem item = new FileBrowserItem()
             {
                 FileName = System.IO.Path.GetFileNameWithoutExtension(inFile),
@@ -305,7 +303,7 @@ namespace PhysXLab.Controls
                 Type = FileBrowserItem.ItemType.File
             };
 
-            FileItems.Add(item);
+            ioFileItems.Add(item);
         }
 
         class ExtractIconData

@@ -147,8 +147,7 @@ namespace PhysXLab.Controls
 
         private static void OnMinMaxValueChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
-            PxIntegralInput _this = (PxIntegralInput)d;
-            _this.ClampValue();
+            ((PxIntegralInput)d).ClampValue();
         }
 
         /// <summary>

@@ -30,12 +30,9 @@ namespace PhysXLab.Controls
 		/// </summary>
 		static PxProperties()
 		{
-			var m = new PropertyMetadata(false);
-			HasAdvancedButtonProperty = DependencyProperty.RegisterAttached("HasAdvancedButton", typeof(bool), typeof(PxProperties), m);
-			var n = new PropertyMetadata(false);
-			IsDataChangedProperty = DependencyProperty.RegisterAttached("IsDataChanged", typeof(bool), typeof(PxProperties), n);
-			var o = new PropertyMetadata(false);
-			IsItalicFontProperty = DependencyProperty.RegisterAttached("IsItalicFont", typeof(bool), typeof(PxProperties), o);
+			HasAdvancedButtonProperty = DependencyProperty.RegisterAttached("HasAdvancedButton", typeof(bool), typeof(PxProperties), new PropertyMetadata(false));
+			IsDataChangedProperty = DependencyProperty.RegisterAttached("IsDataChanged", typeof(bool), typeof(PxProperties), new PropertyMetadata(false));
+			IsItalicFontProperty = DependencyProperty.RegisterAttached("IsItalicFont", typeof(bool), typeof(PxProperties), new PropertyMetadata(false));
 		}
 		/// <summary>
 		/// Like the other getters, this unboxes the object's stored value, or the false default

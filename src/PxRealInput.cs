@@ -119,8 +119,7 @@ namespace PhysXLab.Controls
 
         private static void OnMinMaxValueChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
-            PxRealInput _this = (PxRealInput)d;
-            _this.ClampValue();
+            ((PxRealInput)d).ClampValue();
         }
 
         /// <summary>
