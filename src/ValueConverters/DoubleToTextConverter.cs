@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Globalization;
 using System.Windows;
 using System.Windows.Data;
@@ -48,7 +47,7 @@ namespace PhysXLab.Controls.ValueConverters
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
             double result;
-            return Double.TryParse((string)value, System.Globalization.NumberStyles.Any, CultureInfo.CurrentCulture, out result) ? result : DependencyProperty.UnsetValue;
+            return Double.TryParse((string)value, NumberStyles.Any, CultureInfo.CurrentCulture, out result) ? result : DependencyProperty.UnsetValue;
         }
     }
 }

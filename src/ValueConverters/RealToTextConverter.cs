@@ -33,7 +33,7 @@ namespace PhysXLab.Controls.ValueConverters
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
             float result;
-            return float.TryParse((string)value, System.Globalization.NumberStyles.Any, CultureInfo.CurrentCulture, out result) ? result : DependencyProperty.UnsetValue;
+            return float.TryParse((string)value, NumberStyles.Any, CultureInfo.CurrentCulture, out result) ? result : DependencyProperty.UnsetValue;
         }
     }
 }
